@@ -30,6 +30,7 @@ namespace UnityEngine
             time = 0;
             frame = 0;
             Time.deltaTime = 0;
+            // Twice: the first moves what was pressed to down, the second clears both.
             Input.NextFrame();
             Input.NextFrame();
             Application.Reset();
