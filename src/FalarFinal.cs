@@ -25,7 +25,7 @@ public class FalarFinal : MonoBehaviour
 
     private jumpscare Quitar;
 
-    private bool mouseini;
+    private bool mousein;
     private IEnumerator Endemoniar(float time)
     {
         yield return new WaitForSeconds(time);
@@ -47,12 +47,12 @@ public class FalarFinal : MonoBehaviour
     }
     private void OnMouseEnter()
     {
-        mouseini = true;
+        mousein = true;
     }
 
     private void OnMouseExit()
     {
-        mouseini = false;
+        mousein = false;
     }
     private float dist;
     private void Start()
@@ -72,7 +72,7 @@ public class FalarFinal : MonoBehaviour
         dist = Vector3.Distance(player.transform.position, transform.position);
 
         // txt is hidden at once below, so the ending can only start once.
-        if (mouseini == true && dist <= 4 && Input.GetMouseButtonDown(0) && txt.activeSelf == true)
+        if (mousein == true && dist <= 4 && Input.GetMouseButtonDown(0) && txt.activeSelf == true)
         {
             Som.Play();
             txt.SetActive(false);

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// showing, it walks off and is later replaced by the night 1 pursuer, items and keys.
 /// </summary>
 public class falarLaranjo : MonoBehaviour {
-	private bool mouseini;
+	private bool mousein;
 	private float dist;
 	public GameObject player, limaun, objLvl1, horror, trigger;
 		public GameObject chave1Lvl1, chave2Lvl1, txtObjs, chave3Lvl1;
@@ -47,7 +47,7 @@ public class falarLaranjo : MonoBehaviour {
 		dist = Vector3.Distance(player.transform.position, this.transform.position);
 		// The txt.activeSelf check keeps this to one trigger, because txt is hidden right after
 		// the first click.
-		if (mouseini && dist <= 4f && Input.GetMouseButtonDown(0) && txt.activeSelf)
+		if (mousein && dist <= 4f && Input.GetMouseButtonDown(0) && txt.activeSelf)
 				{
 						Som.Play ();
 						Musica.Stop ();
@@ -62,11 +62,11 @@ public class falarLaranjo : MonoBehaviour {
 	}
 		void OnMouseEnter()
 		{
-				mouseini = true;
+				mousein = true;
 		}
 
 		void OnMouseExit()
 		{
-				mouseini = false;
+				mousein = false;
 		}
 }

@@ -5,7 +5,7 @@ using System.Collections;
 /// A collectable item: clicking it within dista adds one to the count.
 /// </summary>
 public class obj : MonoBehaviour {
-		private bool mouseini;
+		private bool mousein;
 	public GameObject counter, player, sumirPos, fornalhaObj ;
 	public GameObject irFornalhaTxt;
 	public AudioSource SoundSourcer;
@@ -27,19 +27,19 @@ public class obj : MonoBehaviour {
 
 		void OnMouseEnter()
 		{
-				mouseini = true;
+				mousein = true;
 		}
 
 
 		void OnMouseExit()
 		{
-				mouseini = false;
+				mousein = false;
 		}
 
 		void Update()
 		{
 				dist = Vector3.Distance(player.transform.position, this.transform.position);
-		if(mouseini && Input.GetMouseButtonDown(0) && dist <= dista){
+		if(mousein && Input.GetMouseButtonDown(0) && dist <= dista){
 						SoundSourcer.Play ();
 						objScript.count += 1;
 			// On the last item of a night, the object is moved to sumirPos rather than hidden at

@@ -8,7 +8,7 @@ using System.Collections;
 public class pegarChave : MonoBehaviour
 {
     public GameObject player, chenves, txtNao;
-    bool mouseini;
+    bool mousein;
      float dista;
 	public float pegarDist = 4f;
 	public AudioSource Som;
@@ -25,7 +25,7 @@ public class pegarChave : MonoBehaviour
     void Update()
     {
 		dista = Vector3.Distance(player.transform.position, transform.position);
-	if(mouseini && dista <= pegarDist && Input.GetMouseButtonDown(0)){
+	if(mousein && dista <= pegarDist && Input.GetMouseButtonDown(0)){
 			if (!playerScr.chaveNaMao)
 			{
 				Som.Play ();
@@ -45,11 +45,11 @@ public class pegarChave : MonoBehaviour
     }
 	void OnMouseEnter()
 	{
-		mouseini = true;
+		mousein = true;
 	}
 	
 	void OnMouseExit()
 	{
-		mouseini = false;
+		mousein = false;
 	}
 }
