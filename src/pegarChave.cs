@@ -9,7 +9,7 @@ public class pegarChave : MonoBehaviour
 {
     public GameObject player, chenves, txtNao;
     bool mousein;
-     float dista;
+     float dist;
 	public float pegarDist = 4f;
 	public AudioSource Som;
 		jumpscare playerScr;
@@ -24,8 +24,8 @@ public class pegarChave : MonoBehaviour
 
     void Update()
     {
-		dista = Vector3.Distance(player.transform.position, transform.position);
-	if(mousein && dista <= pegarDist && Input.GetMouseButtonDown(0)){
+		dist = Vector3.Distance(player.transform.position, transform.position);
+	if(mousein && dist <= pegarDist && Input.GetMouseButtonDown(0)){
 			if (!playerScr.chaveNaMao)
 			{
 				Som.Play ();
