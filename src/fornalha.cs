@@ -5,7 +5,7 @@ using System.Collections;
 /// The furnace moves the game from one night to the next; naite holds the current night (1 to 3).
 /// </summary>
 public class fornalha : MonoBehaviour {
-	objCounter counte;
+	objCounter objScript;
 	public GameObject counter, player;
 	public GameObject chaveLvl2, faire;
 
@@ -18,7 +18,7 @@ public class fornalha : MonoBehaviour {
 		private float dist;
 		private bool mousein;
 	void Start () {
-		counte = counter.GetComponent<objCounter> ();
+		objScript = counter.GetComponent<objCounter> ();
 			lar2_pos_inicial = lar2.transform.position;
 			lar3_pos_inicial = lar3.transform.position;
 	}
@@ -107,26 +107,26 @@ public class fornalha : MonoBehaviour {
 
 				if (mousein && dist <= 10f) {
 						if (Input.GetMouseButtonDown (0)) {
-								if (counte.count == 5f && naite == 1) {
+								if (objScript.count == 5f && naite == 1) {
 										faire.SetActive (true);
 										// The count is reset before the delayed transition so that
 										// a second click during the 5 s fire cannot start another
 										// one.
-										counte.count = 0f;
+										objScript.count = 0f;
 										StartCoroutine (CaboFaire (5f));
 										Som.Play ();
 								}
-								if (counte.count == 8f && naite == 2) {
+								if (objScript.count == 8f && naite == 2) {
 										faire.SetActive (true);
-										counte.count = 0f;
+										objScript.count = 0f;
 										StartCoroutine (CaboFaire (5f));
 										
 
 										Som.Play ();
 								}
-								if (counte.count == 12f && naite == 3) {
+								if (objScript.count == 12f && naite == 3) {
 										faire.SetActive (true);
-										counte.count = 0f;
+										objScript.count = 0f;
 										StartCoroutine (CaboFaire (5f));
 										
 
