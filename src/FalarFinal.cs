@@ -23,7 +23,7 @@ public class FalarFinal : MonoBehaviour
 
     private FirstPersonController fpc;
 
-    private jumpscare Quitar;
+    private jumpscare playerScr;
 
     private bool mousein;
     private IEnumerator Endemoniar(float time)
@@ -40,7 +40,7 @@ public class FalarFinal : MonoBehaviour
         Imagem.SetActive(true);
         Pretu.SetActive(true);
         // From here on, E quits through the check in Update.
-        Quitar.canQuit = true;
+        playerScr.canQuit = true;
         SomMusica.Play();
         SomFinal.Play();
 
@@ -58,13 +58,13 @@ public class FalarFinal : MonoBehaviour
     private void Start()
     {
         fpc = FindObjectOfType<FirstPersonController>();
-        Quitar = player.GetComponent<jumpscare>();
+        playerScr = player.GetComponent<jumpscare>();
     }
 
     private void Update()
     {
         // Application.Quit does nothing in the editor.
-        if(Quitar.canQuit == true && Input.GetKeyDown(KeyCode.E))
+        if(playerScr.canQuit == true && Input.GetKeyDown(KeyCode.E))
         {
             Application.Quit();
         }
