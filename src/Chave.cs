@@ -8,9 +8,9 @@ public class Chave : MonoBehaviour
     /// <summary>
     /// Removes the key when it touches the object whose name equals nomePorta.
     /// </summary>
-    private void OnTriggerEnter(Collider cod)
+    private void OnTriggerEnter(Collider col)
     {
-        if (cod.gameObject.name == nomePorta)
+        if (col.gameObject.name == nomePorta)
         {
             Destroy(gameObject);
         }
