@@ -21,7 +21,7 @@ public class andarPontos : MonoBehaviour
 
     private void Update()
     {
-        NavMeshAgent agente = GetComponent<NavMeshAgent>();
+        agente = GetComponent<NavMeshAgent>();
 
         // If alvo matches none of these names, the previous destination stays.
         if (alvo == "ponto")
