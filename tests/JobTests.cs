@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs of ../shared/jobs.md, each played with the example's commands in its scene.</summary>
+/// <summary>What the scripts do, each played with the example's commands in its scene.</summary>
 public class JobTests
 {
     readonly Game game = new Game();
